@@ -42,11 +42,12 @@ namespace NorviLio
         private void LanguageForm_Paint(object sender, PaintEventArgs e)
         {
             Graphics graphics = e.Graphics;
-            Pen graypen = new Pen(SystemColors.ControlText, 0.1f);
-
-            // DrawRectangle covers width+1 pixels, so the -1 keeps the right and bottom edges
-            // visible.
-            graphics.DrawRectangle(graypen, 0, 0, this.Width - 1, this.Height - 1);
+            using (Pen graypen = new Pen(SystemColors.ControlText, 0.1f))
+            {
+                // DrawRectangle covers width+1 pixels, so the -1 keeps the right and bottom edges
+                // visible.
+                graphics.DrawRectangle(graypen, 0, 0, this.Width - 1, this.Height - 1);
+            }
         }
 
         bool mouseDown = false;

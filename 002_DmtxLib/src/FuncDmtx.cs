@@ -112,9 +112,9 @@ namespace DmtxLib
                   string rect_str = "<rect ";
                   content = content.Replace(rect_str, rect_str + attrib_to_replace);
 
-                // The code is stored in desc as type_code so ReadDatamatrix can recover it from
-                // the file.
-                string prev_str_add = "<?xml version=\"1.0\" encoding=\"UTF-8\" standalone=\"no\"?><!-- Created with ZXing.Net (http://zxingnet.codeplex.com/) --><!DOCTYPE svg PUBLIC \"-//W3C//DTD SVG 1.1//EN\" \"http://www.w3.org/Graphics/SVG/1.1/DTD/svg11.dtd\"><svg xmlns:svg=\"http://www.w3.org/2000/svg\" xmlns=\"http://www.w3.org/2000/svg\" xmlns:xlink=\"http://www.w3.org/1999/xlink\" version=\"1.0\" width=\"" + new_dim + "\" height=\"" + new_dim + "\" id=\"svg2\"><defs><symbol id=\"dmtx_0001\"><desc>" + f_code_type + "_" + f_code + "</desc>";
+                // The code is stored in desc as type_code, escaped for XML, so ReadDatamatrix can
+                // recover it from the file.
+                string prev_str_add = "<?xml version=\"1.0\" encoding=\"UTF-8\" standalone=\"no\"?><!-- Created with ZXing.Net (http://zxingnet.codeplex.com/) --><!DOCTYPE svg PUBLIC \"-//W3C//DTD SVG 1.1//EN\" \"http://www.w3.org/Graphics/SVG/1.1/DTD/svg11.dtd\"><svg xmlns:svg=\"http://www.w3.org/2000/svg\" xmlns=\"http://www.w3.org/2000/svg\" xmlns:xlink=\"http://www.w3.org/1999/xlink\" version=\"1.0\" width=\"" + new_dim + "\" height=\"" + new_dim + "\" id=\"svg2\"><defs><symbol id=\"dmtx_0001\"><desc>" + System.Security.SecurityElement.Escape(f_code_type + "_" + f_code) + "</desc>";
                 int rect_indice = content.IndexOf(rect_str);
                 // Everything before the first rect is dropped and replaced by the fixed header
                 // that wraps the rects in a symbol.
@@ -167,7 +167,7 @@ public static ClassDatamatrixImg ReadDatamatrix(string f_file_path)
         int indexStringSenzaCaption = svg_text.IndexOf(senzaCaption) + senzaCaption.Length;
         int indexStringCaption = svg_text.IndexOf(caption);
 
-        string stringaFianle = svg_text.Substring(indexStringSenzaCaption, indexStringCaption - indexStringSenzaCaption);
+        string stringaFianle = System.Net.WebUtility.HtmlDecode(svg_text.Substring(indexStringSenzaCaption, indexStringCaption - indexStringSenzaCaption));
 
 
         // The text before the first underscore is the type; a code holding an underscore is cut at
