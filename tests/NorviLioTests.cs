@@ -24,7 +24,7 @@ namespace Tests
         public void SettingsWindowShowsTheLanguageMovesAndCloses()
         {
             DraggedSettingsForm form = new DraggedSettingsForm();
-            form.SelectedLanguage_2 = "ITALIAN";
+            form.SelectedLanguage = "ITALIAN";
             form.Show();
             Application.DoEvents();
             Assert.Equal("ITALIAN", form.cmbLanguage.SelectedItem);

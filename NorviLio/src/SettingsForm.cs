@@ -9,7 +9,7 @@ namespace NorviLio
         /// <summary>
         /// Must match a list entry exactly, such as "ENGLISH" or "ITALIAN".
         /// </summary>
-        public string SelectedLanguage_2 = "ENGLISH";
+        public string SelectedLanguage = "ENGLISH";
         public SettingsForm()
         {
             InitializeComponent();
@@ -26,7 +26,7 @@ namespace NorviLio
             try
             {
                 // Applied on Load, so a value set after construction still takes effect.
-                cmbLanguage.SelectedItem = SelectedLanguage_2;
+                cmbLanguage.SelectedItem = SelectedLanguage;
             }
             catch (Exception Ex)
             {
