@@ -47,12 +47,12 @@ namespace DmtxLib
 
         public ClassDatamatrixParams(string f_DatamatrixCode)
         {
-            CutFile = new Parameter('F', ""); ;       // Datamatrix Code Parameters //
-            LaserParameters = new Parameter('L', ""); ;
-            Step = new Parameter('D', ""); ;
-            MediaWidth = new Parameter('M', ""); ;
-            WorkingMode = new Parameter('T', ""); ;
-            CopiesToDo = new Parameter('N', ""); ;
+            CutFile = new Parameter('F', "");       // Datamatrix Code Parameters //
+            LaserParameters = new Parameter('L', "");
+            Step = new Parameter('D', "");
+            MediaWidth = new Parameter('M', "");
+            WorkingMode = new Parameter('T', "");
+            CopiesToDo = new Parameter('N', "");
             
             SetParams(f_DatamatrixCode);
 
