@@ -82,10 +82,10 @@ namespace DmtxLib
 
                  // The viewBox width is the symbol size in SVG units and is taken as dots on the
                  // device.
-                 int dmtx_lenght = Convert.ToInt32(content.Substring(viewbox_indice_start, indici_separazione - viewbox_indice_start));
+                 int dmtx_length = Convert.ToInt32(content.Substring(viewbox_indice_start, indici_separazione - viewbox_indice_start));
                  // Calc True Size // dot in mm                                  
 
-                 double Unit = dmtx_lenght*25.4/f_DeviceDpi;
+                 double Unit = dmtx_length*25.4/f_DeviceDpi;
 
                  // For example 300 dots at 600 dpi gives 12.7 mm, so Scaling is 0.787 before the
                  // 0.786 factor.
@@ -105,7 +105,7 @@ namespace DmtxLib
 
                   // The extra pixel keeps a thin black border from being left by rounding the
                   // scaled size down.
-                  int new_dim = (int)(dmtx_lenght * Scaling) + 1;     // Il +1 per badformats (ad ogni tanto lascia un bordo di pixel neri)
+                  int new_dim = (int)(dmtx_length * Scaling) + 1;     // Il +1 per badformats (ad ogni tanto lascia un bordo di pixel neri)
 
                  // Every rect gets the fill and the scale, so the symbol shrinks to about 10 mm.
                  string attrib_to_replace = "style=\"fill:#000000;fill-opacity:1;stroke:none\" transform=\"scale(" + ScaleStr+")\" ";
@@ -167,12 +167,12 @@ public static ClassDatamatrixImg ReadDatamatrix(string f_file_path)
         int indexStringSenzaCaption = svg_text.IndexOf(senzaCaption) + senzaCaption.Length;
         int indexStringCaption = svg_text.IndexOf(caption);
 
-        string stringaFianle = System.Net.WebUtility.HtmlDecode(svg_text.Substring(indexStringSenzaCaption, indexStringCaption - indexStringSenzaCaption));
+        string stringaFinale = System.Net.WebUtility.HtmlDecode(svg_text.Substring(indexStringSenzaCaption, indexStringCaption - indexStringSenzaCaption));
 
 
         // The text before the first underscore is the type; a code holding an underscore is cut at
         // its second underscore.
-        string[] codici = stringaFianle.Split('_');
+        string[] codici = stringaFinale.Split('_');
         string code_type = string.Empty;
         string code = string.Empty;
 
